@@ -7,7 +7,6 @@ using com.evrivo.lib.parametrages.Commons.DataChecker;
 using com.evrivo.lib.parametrages.Commons.DataObjects;
 using com.evrivo.lib.parametrages.Commons.Enums;
 using com.evrivo.lib.parametrages.Commons.Exceptions;
-using com.evrivo.lib.parametrages.Commons.Helper;
 using com.evrivo.lib.parametrages.Commons.Interfaces;
 using Microsoft.Extensions.DependencyInjection;
 using Nabu.Data;
