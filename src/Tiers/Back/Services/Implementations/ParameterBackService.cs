@@ -94,14 +94,14 @@ namespace com.evrivo.lib.parametrages.Back.Services.Implementations
         public async Task<ParameterEntitiesData<T>> GetParameterEntities<T>()
             where T : class, IParametrable, new()
         {
-            var parameterIgnoreAttributes = new List<PropertyEditAttribute>();
+            var parameterEditAttributes = new List<PropertyEditAttribute>();
 
             foreach (var propertyInfo in typeof(T).GetProperties())
             {
                 var editAttribute = propertyInfo?.GetCustomAttribute<ParameterEditAttribute>();
                 if (editAttribute != null)
                 {
-                    parameterIgnoreAttributes.Add(new PropertyEditAttribute
+                    parameterEditAttributes.Add(new PropertyEditAttribute
                     {
                         PropertyInfo = propertyInfo,
                         EditAttribute = editAttribute
@@ -112,9 +112,9 @@ namespace com.evrivo.lib.parametrages.Back.Services.Implementations
             var specification = new Specification<T>();
 
 
-            var entityParametrable = parameterIgnoreAttributes
+            var externalItemAttributes = parameterEditAttributes
                 .Where(p => p.EditAttribute.EParameterType == EParameterType.ExternalItem || p.EditAttribute.EParameterType == EParameterType.ExternalItemList);
-            foreach (var parameterEditAttribute in entityParametrable)
+            foreach (var parameterEditAttribute in externalItemAttributes)
             {
                 var parameterExpression = System.Linq.Expressions.Expression.Parameter(typeof(T), "e");
                 var propertyInfo = typeof(T).GetProperty(parameterEditAttribute.EditAttribute.EntityAttributeName);
@@ -137,7 +137,7 @@ namespace com.evrivo.lib.parametrages.Back.Services.Implementations
             if (serviceChecker != null)
                 cantRemove = await serviceChecker.GetNonDeletable(entities.Select(e => e.Id).ToList());
 
-            return await Build(entities, cantRemove, parameterIgnoreAttributes);
+            return await Build(entities, cantRemove, parameterEditAttributes);
         }
 
 
@@ -235,8 +235,8 @@ namespace com.evrivo.lib.parametrages.Back.Services.Implementations
                                     .SelectMany(att => att.GetCustomAttributes<ParameterEditAttribute>())
                                     .FirstOrDefault(p => p.DisplayName == displayName) ??
                                 throw new ParametrableConfigurationException($"La propriété avec le displayName {displayName} n'est pas présente pour l'entitée {typeof(T)}");
-            var ot = type.GetProperty(editAttribute.EntityAttributeName).PropertyType;
-            var method = GetGenericMethodInfo(ot, nameof(GetSelectValues2), new[] {typeof(string)});
+            var externalType = type.GetProperty(editAttribute.EntityAttributeName).PropertyType;
+            var method = GetGenericMethodInfo(externalType, nameof(GetSelectValues2), new[] {typeof(string)});
             var task = method.Invoke(this, new object[] {editAttribute.EntityPropertyName}) as Task;
             await task;
             return task.GetType().GetProperty("Result").GetValue(task) as Dictionary<string, string>;
@@ -302,15 +302,15 @@ namespace com.evrivo.lib.parametrages.Back.Services.Implementations
            
             foreach (var (_, value) in groups)
             {
-                var u = references.ToList();
+                var duplicates = references.ToList();
                 foreach (var propertyInfo in value)
                 {
                     var propValue = propertyInfo.GetValue(data)?.ToString() ?? "";
-                    u = u
+                    duplicates = duplicates
                         .Where(e => (propertyInfo.GetValue(e)?.ToString() ?? "") == propValue)
                         .ToList();
                 }
-                if (u.Any())
+                if (duplicates.Any())
                     return false;
             }
 
