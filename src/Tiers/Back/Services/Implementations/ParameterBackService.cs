@@ -236,7 +236,7 @@ namespace com.evrivo.lib.parametrages.Back.Services.Implementations
                                     .FirstOrDefault(p => p.DisplayName == displayName) ??
                                 throw new ParametrableConfigurationException($"La propriété avec le displayName {displayName} n'est pas présente pour l'entitée {typeof(T)}");
             var externalType = type.GetProperty(editAttribute.EntityAttributeName).PropertyType;
-            var method = GetGenericMethodInfo(externalType, nameof(GetSelectValues2), new[] {typeof(string)});
+            var method = GetGenericMethodInfo(externalType, nameof(GetPropertySelectValues), new[] {typeof(string)});
             var task = method.Invoke(this, new object[] {editAttribute.EntityPropertyName}) as Task;
             await task;
             return task.GetType().GetProperty("Result").GetValue(task) as Dictionary<string, string>;
@@ -248,7 +248,7 @@ namespace com.evrivo.lib.parametrages.Back.Services.Implementations
         /// <param name="propertyName">la dénomination de la propriété à afficher d'un objet externe qui serait une entité pour l'affichage.</param>
         /// <typeparam name="T">Le type de l'entité.</typeparam>
         /// <returns></returns>
-        public async Task<Dictionary<string, string>> GetSelectValues2<T>(string propertyName)
+        public async Task<Dictionary<string, string>> GetPropertySelectValues<T>(string propertyName)
             where T : class, IEntity, new()
         {
             var specification = new Specification<T>();

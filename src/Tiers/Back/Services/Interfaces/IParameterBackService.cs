@@ -47,7 +47,7 @@ namespace com.evrivo.lib.parametrages.Back.Services.Interfaces
         /// <summary>
         /// Retourne chaque enregistrement d'une entité : id et valeur de la propriété nommée.
         /// </summary>
-        Task<Dictionary<string, string>> GetSelectValues2<T>(string propertyName)
+        Task<Dictionary<string, string>> GetPropertySelectValues<T>(string propertyName)
             where T : class, IEntity, new();
 
         /// <summary>
