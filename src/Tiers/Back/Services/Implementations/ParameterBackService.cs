@@ -15,6 +15,7 @@ using Nabu.Data.Querying;
 using Newtonsoft.Json;
 using System;
 using System.Linq;
+using System.Linq.Dynamic.Core;
 using System.Reflection;
 using System.Threading.Tasks;
 
@@ -116,12 +117,11 @@ namespace com.evrivo.lib.parametrages.Back.Services.Implementations
                 .Where(p => p.EditAttribute.EParameterType == EParameterType.ExternalItem || p.EditAttribute.EParameterType == EParameterType.ExternalItemList);
             foreach (var parameterEditAttribute in externalItemAttributes)
             {
-                var parameterExpression = System.Linq.Expressions.Expression.Parameter(typeof(T), "e");
+                var parameterExpression = Expression.Parameter(typeof(T), "e");
                 var propertyInfo = typeof(T).GetProperty(parameterEditAttribute.EditAttribute.EntityAttributeName);
 
                 string criteriaExpression = $"e => e.{parameterEditAttribute.EditAttribute.EntityAttributeName}";
-                var expression = System
-                    .Linq.Dynamic.Core.DynamicExpressionParser
+                var expression = DynamicExpressionParser
                     .ParseLambda(new[] { parameterExpression }, propertyInfo.PropertyType, criteriaExpression);
 
                 typeof(Specification<T>)
